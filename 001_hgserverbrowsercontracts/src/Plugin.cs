@@ -1,0 +1,12 @@
+namespace hgserverbrowser.contracts
+{
+	public static class Plugin
+	{
+		/// <summary>
+		/// Const values are compiled into referencing assemblies, so rebuild those after changing
+		/// them.
+		/// </summary>
+		public const string Name = "hgserverexplorer";
+		public const string Version = "1.0";
+	}
+}
