@@ -1,3 +1,5 @@
+[assembly: Mono.Addins.AddinRoot(hgserverbrowser.contracts.Plugin.Name, hgserverbrowser.contracts.Plugin.Version)]
+
 namespace hgserverbrowser.contracts
 {
 	public static class Plugin

@@ -6,6 +6,9 @@ using System.Text.RegularExpressions;
 using hgserverbrowser.contracts;
 using Mono.Addins;
 
+[assembly: Addin]
+[assembly: AddinDependency(Plugin.Name, Plugin.Version)]
+
 namespace hgserverbrowser.repoprovider.hgwebprovider
 {
     public class HgWebProvider : IRepositoryProvider
