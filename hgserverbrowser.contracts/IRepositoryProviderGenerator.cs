@@ -9,6 +9,6 @@ namespace hgserverbrowser.contracts
     [TypeExtensionPoint]
     public interface IRepositoryProviderGenerator
     {
-        IEnumerable<IRepositoryProvider> GetRepositoriyProviders(IRepositoryPathTreeGenerator repositoryPathTreeGenerator);
+        IEnumerable<IRepositoryProvider> GetRepositoryProviders(IRepositoryPathTreeGenerator repositoryPathTreeGenerator);
     }
 }

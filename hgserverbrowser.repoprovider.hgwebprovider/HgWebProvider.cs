@@ -130,7 +130,7 @@ namespace hgserverbrowser.repoprovider.hgwebprovider
     [Extension]
     public class HgWebProviderGenerator : IRepositoryProviderGenerator
     {
-        public IEnumerable<IRepositoryProvider> GetRepositoriyProviders(IRepositoryPathTreeGenerator repositoryPathTreeGenerator)
+        public IEnumerable<IRepositoryProvider> GetRepositoryProviders(IRepositoryPathTreeGenerator repositoryPathTreeGenerator)
         {
             // One provider is created per configured server address, lazily as the sequence is
             // enumerated.

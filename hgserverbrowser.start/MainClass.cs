@@ -25,7 +25,7 @@ namespace hgserverbrowser.start
 			IRepositoryPathTreeGenerator reposgenerator = new repotreegenerator.RepositoryPathTreeGenerator();
 			var repos = new List<IRepositoryProvider>();
 			foreach (var provgen in AddinManager.GetExtensionObjects<IRepositoryProviderGenerator>())
-				repos.AddRange(provgen.GetRepositoriyProviders(reposgenerator));
+				repos.AddRange(provgen.GetRepositoryProviders(reposgenerator));
 
 			// Every UI plugin gets the same backend and provider list.
 			foreach (var ui in AddinManager.GetExtensionObjects<IUi>())
