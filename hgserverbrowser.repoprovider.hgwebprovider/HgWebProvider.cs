@@ -45,9 +45,9 @@ namespace hgserverbrowser.repoprovider.hgwebprovider
             // The spartan style is requested so the index rows match TableRowListingRegex; line
             // breaks are stripped first because the pattern's ".*?" does not cross newlines
             // without RegexOptions.Singleline.
-            var wp = GetWebPage(BaseUrl.AbsoluteUri + "?style=spartan").Replace("\r\n", string.Empty).Replace("\n", string.Empty);
+            var webPage = GetWebPage(BaseUrl.AbsoluteUri + "?style=spartan").Replace("\r\n", string.Empty).Replace("\n", string.Empty);
             var regex = new Regex(TableRowListingRegex);
-            var results = regex.Matches(wp);
+            var results = regex.Matches(webPage);
             uris.AddRange(
                 results
                     .Cast<Match>()

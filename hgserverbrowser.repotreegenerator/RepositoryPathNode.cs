@@ -63,7 +63,7 @@ namespace hgserverbrowser.repotreegenerator
         /// </summary>
         private void FillChilds()
         {
-            var temporary = new Dictionary<string, RepositoryPathNode>();
+            var childsByHead = new Dictionary<string, RepositoryPathNode>();
             foreach (var repositoryPath in Uris)
             {
                 var pathParts = repositoryPath.AsParts();
@@ -72,14 +72,14 @@ namespace hgserverbrowser.repotreegenerator
                 if (pathParts.Length > position)
                 {
                     var head = pathParts[position];
-                    if (!temporary.ContainsKey(head))
+                    if (!childsByHead.ContainsKey(head))
                     {
-                        temporary.Add(head, new RepositoryPathNode(head, new List<Uri>(), position + 1));
+                        childsByHead.Add(head, new RepositoryPathNode(head, new List<Uri>(), position + 1));
                     }
-                    temporary[head].Uris.Add(repositoryPath);
+                    childsByHead[head].Uris.Add(repositoryPath);
                 }
             }
-            this.childs = temporary.Values.Cast<IRepositoryPathNode>();
+            this.childs = childsByHead.Values.Cast<IRepositoryPathNode>();
         }
     }
 }

@@ -38,17 +38,17 @@ namespace hgserverbrowser.repotreegenerator
         /// </summary>
         private void FillRepositories()
         {
-            var temporary = new Dictionary<string, RepositoryPathNode>();
+            var nodesByHost = new Dictionary<string, RepositoryPathNode>();
             foreach (var uri in Uris)
             {
                 var head = uri.Host;
-                if (!temporary.ContainsKey(head))
+                if (!nodesByHost.ContainsKey(head))
                 {
-                    temporary.Add(head, new RepositoryPathNode(head, new List<Uri>(), 0));
+                    nodesByHost.Add(head, new RepositoryPathNode(head, new List<Uri>(), 0));
                 }
-                temporary[head].Uris.Add(uri);
+                nodesByHost[head].Uris.Add(uri);
             }
-            nodes = temporary.Values.Cast<IRepositoryPathNode>();
+            nodes = nodesByHost.Values.Cast<IRepositoryPathNode>();
         }
 
         /// <summary>

@@ -22,14 +22,14 @@ namespace hgserverbrowser.start
 			// First throws InvalidOperationException when no clone backend plugin is installed;
 			// any further backends are ignored.
 			var clonebackend = AddinManager.GetExtensionObjects<ICloneBackend>().First();
-			IRepositoryPathTreeGenerator reposgenerator = new repotreegenerator.RepositoryPathTreeGenerator();
-			var repos = new List<IRepositoryProvider>();
+			IRepositoryPathTreeGenerator treegenerator = new repotreegenerator.RepositoryPathTreeGenerator();
+			var providers = new List<IRepositoryProvider>();
 			foreach (var provgen in AddinManager.GetExtensionObjects<IRepositoryProviderGenerator>())
-				repos.AddRange(provgen.GetRepositoryProviders(reposgenerator));
+				providers.AddRange(provgen.GetRepositoryProviders(treegenerator));
 
 			// Every UI plugin gets the same backend and provider list.
 			foreach (var ui in AddinManager.GetExtensionObjects<IUi>())
-				ui.Open(clonebackend, repos);
+				ui.Open(clonebackend, providers);
 		}
 	}
 }
