@@ -52,13 +52,8 @@ namespace hgserverbrowser.repoprovider.hgwebprovider
                 results
                     .Cast<Match>()
                     .Where(match => match.Success)
-                    .Select(match =>
-                            new
-                                {
-                                    match,
-                                    url = match.Groups["url"].Value.Trim().Replace("?style=spartan", string.Empty)
-                                })
-                    .Select(s => new Uri(BaseUrl, s.url)));
+                    .Select(match => match.Groups["url"].Value.Trim().Replace("?style=spartan", string.Empty))
+                    .Select(url => new Uri(BaseUrl, url)));
 
             return uris;
         }

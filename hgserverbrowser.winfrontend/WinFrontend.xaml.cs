@@ -55,9 +55,7 @@ namespace hgserverbrowser.winfrontend
 		{
 			var treeViewItem = sender as TreeViewItem;
 			if (treeViewItem == null) return null;
-			var node = treeViewItem.DataContext as IRepositoryPathNode;
-			if (node == null) return null;
-			return node;
+			return treeViewItem.DataContext as IRepositoryPathNode;
 		}
 
 		private void RepoLookupFailed(Exception ex)
